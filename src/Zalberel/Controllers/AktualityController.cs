@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using ObviLor.Models;
 using ObviLor.Models.Repositare;
-using ObviLor.Models.ViewModely;
 using SendGrid;
 using SendGrid.Helpers.Mail;
 using System;

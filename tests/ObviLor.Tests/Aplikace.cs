@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Identity;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.Mvc.Testing.Handlers;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using ObviLor.Models;
+using Xunit;
+
+namespace ObviLor.Tests
+{
+    // Testy sdílejí jednu aplikaci a jednu databázi, proto běží jeden po druhém.
+    [CollectionDefinition("app")]
+    public class AplikaceKolekce : ICollectionFixture<Aplikace> { }
+
+    /// <summary>
+    /// The real app through Program and Startup on a test database that it drops and migrates,
+    /// with a mail listener on 127.0.0.1 that SENDGRID_HOST points at.
+    /// </summary>
+    public class Aplikace : WebApplicationFactory<Program>
+    {
+        public const string AdminEmail = "admin@obvilor.example", AdminHeslo = "admin123";
+        public static readonly Guid AdminId = new Guid("0a0a0a0a-0000-0000-0000-000000000001");
+        public static string Pripojeni = Environment.GetEnvironmentVariable("TEST_DB")
+            ?? "Host=localhost;Database=obvilor_test;Username=postgres;Password=postgres";
+        public readonly List<JsonElement> Maily = new List<JsonElement>();
+        private readonly HttpListener posta = new HttpListener();
+
+        public Aplikace()
+        {
+            var volny = new TcpListener(IPAddress.Loopback, 0);
+            volny.Start();
+            var port = ((IPEndPoint)volny.LocalEndpoint).Port;
+            volny.Stop();
+            posta.Prefixes.Add($"http://127.0.0.1:{port}/");
+            posta.Start();
+            _ = Prijimej();
+            Environment.SetEnvironmentVariable("SENDGRID_HOST", $"http://127.0.0.1:{port}");
+            using var db = Db();
+            db.Database.EnsureDeleted();
+            db.Database.Migrate();
+        }
+
+        protected override void ConfigureWebHost(IWebHostBuilder builder) =>
+            builder.ConfigureAppConfiguration(c => c.AddInMemoryCollection(
+                new Dictionary<string, string> { ["ConnectionStrings:ZalberelConnection"] = Pripojeni }));
+
+        private async Task Prijimej()
+        {
+            while (true)
+            {
+                var k = await posta.GetContextAsync();
+                var mail = JsonDocument.Parse(k.Request.InputStream).RootElement.Clone();
+                lock (Maily) Maily.Add(mail);
+                k.Response.StatusCode = 202;
+                k.Response.Close();
+            }
+        }
+
+        public ZalberelDbContext Db()
+        {
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+            return new ZalberelDbContext(new DbContextOptionsBuilder<ZalberelDbContext>().UseNpgsql(Pripojeni).Options);
+        }
+
+        /// <summary>
+        /// A new account made through UserManager, as the app makes them, with its ClenArchiv copy.
+        /// </summary>
+        public async Task<Uzivatel> NovyUzivatel(int roleId, int? druzinaId = null)
+        {
+            using var scope = Services.CreateScope();
+            var email = Guid.NewGuid().ToString("N").Substring(0, 10) + "@obvilor.example";
+            var u = new Uzivatel { UserName = email, Email = email, KrestniJmeno = "Jan", Prijmeni = email.Substring(0, 10), RoleId = roleId, DruzinaId = druzinaId };
+            Assert.True((await scope.ServiceProvider.GetRequiredService<UserManager<Uzivatel>>().CreateAsync(u, "heslo123")).Succeeded);
+            using var db = Db();
+            db.ClenArchiv.Add(new ClenArchiv { ClenArchivId = u.Id, KrestniJmeno = u.KrestniJmeno, Prijmeni = u.Prijmeni });
+            db.SaveChanges();
+            return u;
+        }
+
+        /// <summary>
+        /// A client that keeps cookies, has consented to them and follows no redirect; signed in
+        /// through the Identity login page when an e-mail is given.
+        /// </summary>
+        public async Task<HttpClient> Klient(string email = null, string heslo = "heslo123")
+        {
+            var cookies = new CookieContainerHandler();
+            cookies.Container.Add(new Uri("http://localhost"), new Cookie(".AspNet.Consent", "yes"));
+            var c = CreateDefaultClient(cookies);
+            if (email != null)
+            {
+                var stranka = await c.GetStringAsync("/Identity/Account/Login");
+                var token = Regex.Match(stranka, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+                var r = await Post(c, "/Identity/Account/Login", ("Input.Email", email), ("Input.Password", heslo), ("__RequestVerificationToken", token));
+                Assert.Equal(HttpStatusCode.Redirect, r.StatusCode);
+            }
+            return c;
+        }
+
+        public static Task<HttpResponseMessage> Post(HttpClient c, string url, params (string, string)[] pole) =>
+            c.PostAsync(url, new FormUrlEncodedContent(pole.Select(p => new KeyValuePair<string, string>(p.Item1, p.Item2))));
+    }
+}
