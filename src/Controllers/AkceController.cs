@@ -644,7 +644,7 @@ namespace ObviLor.Controllers
         static async Task OvlivneniMail(Uzivatel komu, string nazevAkce, string jmeno = null)
         {
             var apiKey = "SENDGRID_API_KEY";
-            var client = new SendGridClient(apiKey);
+            var client = new SendGridClient(apiKey, Environment.GetEnvironmentVariable("SENDGRID_HOST"));
             var from = new EmailAddress("noreply@camp.example");
             var to = new EmailAddress(komu.Email);
             var subject = "Odhlášení z akce " + nazevAkce;

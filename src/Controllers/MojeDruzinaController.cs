@@ -217,7 +217,7 @@ namespace ObviLor.Controllers
 
         private static async Task EmailVedouci(Uzivatel odesilatel, Uzivatel vedouciDruziny, string text)
         {
-            var client = new SendGridClient(_apiKey);
+            var client = new SendGridClient(_apiKey, Environment.GetEnvironmentVariable("SENDGRID_HOST"));
 
             var from = new EmailAddress(odesilatel.Email);
             var to = new EmailAddress(vedouciDruziny.Email);

@@ -38,7 +38,7 @@ namespace ObviLor.Controllers
         private static async Task RegistracniMail(Uzivatel uzivatel, string password)
         {
             string apiKey = "<SENDGRID_API_KEY>";
-            var client = new SendGridClient(apiKey);
+            var client = new SendGridClient(apiKey, Environment.GetEnvironmentVariable("SENDGRID_HOST"));
             var from = new EmailAddress("noreply@troop-camp.example");
             var to = new EmailAddress(uzivatel.Email);
             var subject = "Registrace na webu Modřinky Tábor";

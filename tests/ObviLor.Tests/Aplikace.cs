@@ -67,6 +67,15 @@ namespace ObviLor.Tests
             }
         }
 
+        /// <summary>
+        /// The last mail that the listener got for this address; throws when there is none.
+        /// </summary>
+        public JsonElement MailPro(string email)
+        {
+            lock (Maily)
+                return Maily.Last(m => m.GetProperty("personalizations")[0].GetProperty("to")[0].GetProperty("email").GetString() == email);
+        }
+
         public ZalberelDbContext Db()
         {
             AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
