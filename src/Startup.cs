@@ -43,6 +43,9 @@ namespace ObviLor
                 // This lambda determines whether user consent for non-essential cookies is needed for a given request.
                 options.CheckConsentNeeded = context => true;
                 options.MinimumSameSitePolicy = SameSiteMode.None;
+                // SameSite=None without Secure is refused by browsers over http, so the consent
+                // cookie keeps Lax.
+                options.ConsentCookie.SameSite = SameSiteMode.Lax;
             });
 
 

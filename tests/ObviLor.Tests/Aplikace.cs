@@ -116,6 +116,13 @@ namespace ObviLor.Tests
             return c;
         }
 
+        /// <summary>
+        /// A page's text with the HTML entities that Razor writes for Czech letters decoded.
+        /// </summary>
+        public static async Task<string> Stranka(HttpClient c, string url) => WebUtility.HtmlDecode(await c.GetStringAsync(url));
+
+        public static async Task<string> Text(HttpResponseMessage r) => WebUtility.HtmlDecode(await r.Content.ReadAsStringAsync());
+
         public static Task<HttpResponseMessage> Post(HttpClient c, string url, params (string, string)[] pole) =>
             c.PostAsync(url, new FormUrlEncodedContent(pole.Select(p => new KeyValuePair<string, string>(p.Item1, p.Item2))));
     }
