@@ -13,14 +13,8 @@ namespace ObviLor.Tests
         private readonly Aplikace app;
         public AktualityTesty(Aplikace app) => this.app = app;
 
-        private Aktualita Vloz(Guid autorId, string nazev, DateTime datum)
-        {
-            var a = new Aktualita { Nazev = nazev, Text = "text", Datum = datum, AutorId = autorId };
-            using var db = app.Db();
-            db.Aktualita.Add(a);
-            db.SaveChanges();
-            return a;
-        }
+        private Aktualita Vloz(Guid autorId, string nazev, DateTime datum) =>
+            app.Vloz(new Aktualita { Nazev = nazev, Text = "text", Datum = datum, AutorId = autorId });
 
         [Fact]
         public async Task SeznamMaPetNaStranuOdNejnovejsi()

@@ -97,6 +97,39 @@ namespace ObviLor.Tests
             return u;
         }
 
+        public T Vloz<T>(T entita) where T : class
+        {
+            using var db = Db();
+            db.Add(entita);
+            db.SaveChanges();
+            return entita;
+        }
+
+        /// <summary>
+        /// A rodič's member, with its ClenArchiv copy as the app makes it.
+        /// </summary>
+        public Clen NovyClen(Guid spravceId, int? druzinaId)
+        {
+            var clen = Vloz(new Clen { KrestniJmeno = "Ema", Prijmeni = Guid.NewGuid().ToString("N").Substring(0, 10), SpravceId = spravceId, DruzinaId = druzinaId });
+            Vloz(new ClenArchiv { ClenArchivId = clen.ClenId, KrestniJmeno = clen.KrestniJmeno, Prijmeni = clen.Prijmeni });
+            return clen;
+        }
+
+        /// <summary>
+        /// An event written straight into the database (the form refuses past dates).
+        /// </summary>
+        public Akce VlozAkci(Guid autorId, int den, string mesic, int rok, params int[] druziny)
+        {
+            var akce = new Akce { Nazev = "Akce " + Guid.NewGuid().ToString("N").Substring(0, 8), KratkyPopis = "krátce", DlouhyPopis = "dlouze",
+                DenKonani = den, MesicKonani = mesic, RokKonani = rok, AutorId = autorId };
+            using var db = Db();
+            db.Akce.Add(akce);
+            foreach (var d in druziny)
+                db.PovolenaDruzina.Add(new PovolenaDruzina { AkceId = akce.AkceId, DruzinaId = d });
+            db.SaveChanges();
+            return akce;
+        }
+
         /// <summary>
         /// A client that keeps cookies, has consented to them and follows no redirect; signed in
         /// through the Identity login page when an e-mail is given.
@@ -108,9 +141,7 @@ namespace ObviLor.Tests
             var c = CreateDefaultClient(cookies);
             if (email != null)
             {
-                var stranka = await c.GetStringAsync("/Identity/Account/Login");
-                var token = Regex.Match(stranka, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
-                var r = await Post(c, "/Identity/Account/Login", ("Input.Email", email), ("Input.Password", heslo), ("__RequestVerificationToken", token));
+                var r = await Post(c, "/Identity/Account/Login", ("Input.Email", email), ("Input.Password", heslo), await Token(c, "/Identity/Account/Login"));
                 Assert.Equal(HttpStatusCode.Redirect, r.StatusCode);
             }
             return c;
@@ -122,6 +153,12 @@ namespace ObviLor.Tests
         public static async Task<string> Stranka(HttpClient c, string url) => WebUtility.HtmlDecode(await c.GetStringAsync(url));
 
         public static async Task<string> Text(HttpResponseMessage r) => WebUtility.HtmlDecode(await r.Content.ReadAsStringAsync());
+
+        /// <summary>
+        /// The antiforgery field of a page's form, which Identity's pages ask for.
+        /// </summary>
+        public static async Task<(string, string)> Token(HttpClient c, string url) =>
+            ("__RequestVerificationToken", Regex.Match(await c.GetStringAsync(url), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value);
 
         public static Task<HttpResponseMessage> Post(HttpClient c, string url, params (string, string)[] pole) =>
             c.PostAsync(url, new FormUrlEncodedContent(pole.Select(p => new KeyValuePair<string, string>(p.Item1, p.Item2))));
