@@ -199,7 +199,7 @@ namespace ObviLor.Controllers
 
 
                     povolenaDruzinaRepository.VymazPovoleneDruzinyProAkci(editaceAkce.Akce.AkceId);
-                    editaceAkce.Akce.PovoleneDruziny.Clear();
+                    editaceAkce.Akce.PovoleneDruziny?.Clear();
                     PridaniPovoleneDruziny(editaceAkce.Modrasci,1, editaceAkce.Akce.AkceId);
                     PridaniPovoleneDruziny(editaceAkce.Fialky,2, editaceAkce.Akce.AkceId);
                     PridaniPovoleneDruziny(editaceAkce.Delfini,3, editaceAkce.Akce.AkceId);
