@@ -80,7 +80,7 @@ namespace ObviLor.Controllers
                 {
                     mojeDruzina.Clen = clenRepository.ClenPodleId(id);
 
-                    mojeDruzina.Druzina = druzinaRepository.VsechnyDruziny().FirstOrDefault(x => x.DruzinaId == mojeDruzina.Clen.DruzinaId);
+                    mojeDruzina.Druzina = druzinaRepository.VsechnyDruziny().FirstOrDefault(x => x.DruzinaId == mojeDruzina.Clen?.DruzinaId);
 
                     if (mojeDruzina.Druzina == null)
                     {
@@ -137,7 +137,7 @@ namespace ObviLor.Controllers
             EmailVedouci(odesilatel, vedouci, mojeDruzina.TextEmailu).Wait();
 
             TempData["Zprava"] = "Zpráva úspěšně odeslána";
-            return RedirectToAction("DetailDruziny", new { id = mojeDruzina.Clen.ClenId });
+            return RedirectToAction("DetailDruziny", new { id = mojeDruzina.Clen?.ClenId });
         }
 
         public IActionResult PridaniVedouciDruzine()
