@@ -31,9 +31,8 @@ namespace ObviLor.Tests
     {
         public const string AdminEmail = "admin@obvilor.example", AdminHeslo = "admin123";
         public static readonly Guid AdminId = new Guid("0a0a0a0a-0000-0000-0000-000000000001");
-        public static string Pripojeni = Environment.GetEnvironmentVariable("TEST_DB")
-            ?? "Host=localhost;Database=obvilor_test;Username=postgres;Password=postgres";
-        public readonly List<JsonElement> Maily = new List<JsonElement>();
+        public const string Pripojeni = "Host=localhost;Database=obvilor_test;Username=postgres;Password=postgres";
+        private readonly List<JsonElement> Maily = new List<JsonElement>();
         private readonly HttpListener posta = new HttpListener();
 
         public Aplikace()
