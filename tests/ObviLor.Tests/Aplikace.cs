@@ -45,6 +45,8 @@ namespace ObviLor.Tests
             posta.Start();
             _ = Prijimej();
             Environment.SetEnvironmentVariable("SENDGRID_HOST", $"http://127.0.0.1:{port}");
+            // Jako při startu aplikace, dřív než testy samy sáhnou do databáze.
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
             using var db = Db();
             db.Database.EnsureDeleted();
             db.Database.Migrate();
@@ -75,11 +77,8 @@ namespace ObviLor.Tests
                 return Maily.Last(m => m.GetProperty("personalizations")[0].GetProperty("to")[0].GetProperty("email").GetString() == email);
         }
 
-        public ZalberelDbContext Db()
-        {
-            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
-            return new ZalberelDbContext(new DbContextOptionsBuilder<ZalberelDbContext>().UseNpgsql(Pripojeni).Options);
-        }
+        public ZalberelDbContext Db() =>
+            new ZalberelDbContext(new DbContextOptionsBuilder<ZalberelDbContext>().UseNpgsql(Pripojeni).Options);
 
         /// <summary>
         /// A new account made through UserManager, as the app makes them, with its ClenArchiv copy.

@@ -20,12 +20,7 @@ namespace ObviLor.Tests
             var r = await admin.GetAsync($"/Registrace/Dokonceni?id={vedouci.Id}&password=tajne77");
             Assert.Equal("/Uzivatele/SeznamUzivatelu", r.Headers.Location.OriginalString);
             Assert.Contains("heslo = tajne77", app.MailPro(vedouci.Email).GetProperty("content")[0].GetProperty("value").GetString());
-
-            // Člen (RoleId 1) jde dál na výběr družiny.
-            var clen = await app.NovyUzivatel(1);
-            r = await admin.GetAsync($"/Registrace/Dokonceni?id={clen.Id}&password=x");
-            Assert.Equal($"/Uzivatele/PridaniDruzinyUzivateli/{clen.Id}", r.Headers.Location.OriginalString);
-            app.MailPro(clen.Email);
+            // Člena (RoleId 1) vede dál na výběr družiny: UzivateleTesty.RegistraceClenaPosleMailAVedeNaDruzinu.
         }
 
         [Fact]
