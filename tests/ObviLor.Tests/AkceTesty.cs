@@ -137,6 +137,10 @@ namespace ObviLor.Tests
             using (var db = app.Db())
                 Assert.True(db.PrihlaseniNaAkciClen.Any(p => p.AkceId == akce.AkceId && p.ClenId == dite.ClenId));
 
+            // Ze seznamu akcí vede odkaz bez clenId: rodič pak nemá co odeslat.
+            var bezClena = await Stranka(c, $"/Akce/OdhlasitSeZAkce/{akce.AkceId}");
+            Assert.Contains("není koho odhlásit", bezClena);
+            Assert.DoesNotContain("action=\"/Akce/OdhlasitSeZAkce\"", bezClena);
             Assert.Contains(dite.Prijmeni, await Stranka(c, $"/Akce/OdhlasitSeZAkce/{akce.AkceId}?clenId={dite.ClenId}"));
             await Post(c, "/Akce/OdhlasitSeZAkce", ("Akce.AkceId", akce.AkceId.ToString()), ("ClenKOdhlaseni.ClenId", dite.ClenId.ToString()));
             using (var db = app.Db())
