@@ -119,6 +119,16 @@ namespace ObviLor.Tests
             r = await Post(c, "/Akce/OdhlasitSeZAkce", ("Akce.AkceId", akce.AkceId.ToString()), ("Uzivatel.Id", clen.Id.ToString()));
             Assert.Contains("Odhlášení proběhlo úspěšně.", await Stranka(c, r.Headers.Location.OriginalString));
             Assert.Contains("nemáte přístup", await Stranka(c, $"/Akce/OdhlasitSeZAkce/{akce.AkceId}"));
+
+            // Vedoucí dostane družinu ze seznamu uživatelů a pak se přihlásí sám.
+            var vedouci = await app.NovyUzivatel(3);
+            var admin = await app.Klient(AdminEmail, AdminHeslo);
+            Assert.Contains($"/Uzivatele/PridaniDruzinyUzivateli/{vedouci.Id}", await Stranka(admin, "/Uzivatele/SeznamUzivatelu"));
+            await Post(admin, $"/Uzivatele/PridaniDruzinyUzivateli/{vedouci.Id}", ("Uzivatel.DruzinaId", "3"));
+            var v = await app.Klient(vedouci.Email);
+            Assert.Contains($"value=\"{vedouci.Id}\"", await Stranka(v, $"/Akce/PrihlasitSeNaAkci/{akce.AkceId}"));
+            await Post(v, "/Akce/PrihlasitSeNaAkci", ("Akce.AkceId", akce.AkceId.ToString()), ("Uzivatel.Id", vedouci.Id.ToString()));
+            Assert.Contains(vedouci.Prijmeni, await Stranka(admin, $"/Akce/KdoJedeNaAkci/{akce.AkceId}"));
         }
 
         [Fact]
