@@ -356,7 +356,7 @@ namespace ObviLor.Controllers
 
                 if (VratRoli() == "rodič")
                 {
-                    prihlaseni.ClenKOdhlaseni = clenRepository.ClenPodleId(clenId);
+                    prihlaseni.ClenKOdhlaseni = clenRepository.ClenoveUzivatele(prihlasenyUserId).FirstOrDefault(x => x.ClenId == clenId);
                 }
 
                 return View(prihlaseni);
@@ -365,11 +365,12 @@ namespace ObviLor.Controllers
         [HttpPost]
         public IActionResult OdhlasitSeZAkce(PrihlasitSeNaAkciViewModel prihlasitSeNaAkci)
         {
+            Guid prihlasenyUserId = Guid.Parse(userManager.GetUserId(User));
             if (VratRoli() == "člen" || VratRoli() == "admin" || VratRoli() == "vedoucí")
             {
                 foreach (var p in prihlaseniNaAkciUzivatelRepository.VsechnaPrihlaseniNaAkci())
                 {
-                    if (prihlasitSeNaAkci.Akce.AkceId == p.AkceId && prihlasitSeNaAkci.Uzivatel.Id == p.UzivatelId)
+                    if (prihlasitSeNaAkci.Akce.AkceId == p.AkceId && prihlasenyUserId == p.UzivatelId)
                     {
                         prihlaseniNaAkciUzivatelRepository.OdebraniPrihlaseni(p);
                         break;
@@ -380,7 +381,8 @@ namespace ObviLor.Controllers
             {
                 foreach (var p in prihlaseniNaAkciClenRepository.VsechnaPrihlaseniNaAkci())
                 {
-                    if (prihlasitSeNaAkci.Akce.AkceId == p.AkceId && prihlasitSeNaAkci.ClenKOdhlaseni.ClenId == p.ClenId)
+                    if (prihlasitSeNaAkci.Akce.AkceId == p.AkceId && prihlasitSeNaAkci.ClenKOdhlaseni.ClenId == p.ClenId
+                        && clenRepository.ClenPodleId(p.ClenId).SpravceId == prihlasenyUserId)
                     {
                         prihlaseniNaAkciClenRepository.OdebraniPrihlaseni(p);
                         break;
@@ -520,12 +522,13 @@ namespace ObviLor.Controllers
         [HttpPost]
         public IActionResult PrihlasitSeNaAkci(PrihlasitSeNaAkciViewModel prihlasitSeNaAkci)
         {
+            Guid prihlasenyUserId = Guid.Parse(userManager.GetUserId(User));
             if (VratRoli() == "člen" || VratRoli() == "admin" || VratRoli() == "vedoucí")
             {
                 var prihlaseniUzivatele = new PrihlaseniNaAkciUzivatel
                 {
                     AkceId = prihlasitSeNaAkci.Akce.AkceId,
-                    UzivatelId = prihlasitSeNaAkci.Uzivatel.Id
+                    UzivatelId = prihlasenyUserId
                 };
                 prihlaseniNaAkciUzivatelRepository.PridaniPrihlaseni(prihlaseniUzivatele);
             }
@@ -534,7 +537,7 @@ namespace ObviLor.Controllers
  
                 foreach (var clen in prihlasitSeNaAkci.ClenoveKPrihlaseni)
                 {
-                    if (clen.Prihlasen)
+                    if (clen.Prihlasen && clenRepository.ClenPodleId(clen.ClenId)?.SpravceId == prihlasenyUserId)
                     {
                         var prihlaseniClenu = new PrihlaseniNaAkciClen
                         {

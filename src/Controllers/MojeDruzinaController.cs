@@ -78,7 +78,7 @@ namespace ObviLor.Controllers
 
                 if (VratRoli() == "rodič")
                 {
-                    mojeDruzina.Clen = clenRepository.ClenPodleId(id);
+                    mojeDruzina.Clen = clenRepository.ClenoveUzivatele(prihlasenyUserId).FirstOrDefault(x => x.ClenId == id);
 
                     mojeDruzina.Druzina = druzinaRepository.VsechnyDruziny().FirstOrDefault(x => x.DruzinaId == mojeDruzina.Clen?.DruzinaId);
 
@@ -142,6 +142,10 @@ namespace ObviLor.Controllers
 
         public IActionResult PridaniVedouciDruzine()
         {
+            if (!(VratRoli() == "vedoucí" || VratRoli() == "admin"))
+            {
+                return View("PristupZakazan");
+            }
             PridaniVedouciDruzineViewModel vedouciDruzine = new PridaniVedouciDruzineViewModel()
             {
                 SeznamVedoucich = uzivatelRepository.VsichniUzivatele().Where(x => x.RoleId != 2).ToList(),
@@ -158,6 +162,15 @@ namespace ObviLor.Controllers
         [HttpPost]
         public IActionResult PridaniVedouciDruzine(PridaniVedouciDruzineViewModel pridaniVedouciDruzine)
         {
+            // Role se tu zjistí bez načtení uživatelů do kontextu. Načtený vedoucí dvou družin by se
+            // při uložení tiše přesunul do jedné z nich místo chyby z databáze.
+            Guid prihlasenyUserId = Guid.Parse(userManager.GetUserId(this.User));
+            int prihlasenyRoleId = userManager.Users.Where(x => x.Id == prihlasenyUserId).Select(x => x.RoleId).First();
+            string role = roleRepository.RolePodleId(prihlasenyRoleId).Nazev;
+            if (!(role == "vedoucí" || role == "admin"))
+            {
+                return View("PristupZakazan");
+            }
             Druzina modrasci = druzinaRepository.VsechnyDruziny().FirstOrDefault(x => x.DruzinaId == 1);
             if (pridaniVedouciDruzine.NovyVedouciModrasci == Guid.Empty)
             {

@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
 using ObviLor.Models;
 using System;
@@ -16,14 +17,30 @@ namespace ObviLor.Controllers
     public class RegistraceController : Controller
     {
         private readonly IUzivatelRepository uzivatelRepository;      
+        private readonly IRoleRepository roleRepository;
+        private readonly UserManager<Uzivatel> userManager;
 
-        public RegistraceController(IUzivatelRepository uzivatelRepository)
+        public RegistraceController(IUzivatelRepository uzivatelRepository, IRoleRepository roleRepository, UserManager<Uzivatel> userManager)
         {
             this.uzivatelRepository = uzivatelRepository;            
+            this.roleRepository = roleRepository;
+            this.userManager = userManager;
+        }
+
+        public string VratRoli()
+        {
+            var userId = Guid.Parse(userManager.GetUserId(User));
+            var uzivatelRoleId = uzivatelRepository.UzivatelPodleId(userId).RoleId;
+            return roleRepository.RolePodleId(uzivatelRoleId).Nazev;
         }
 
         public IActionResult Dokonceni(Guid id, string password)
         {
+            // Registraci dokončuje jen vedoucí nebo admin, stejně jako ji zakládá.
+            if (!(VratRoli() == "vedoucí" || VratRoli() == "admin"))
+            {
+                return View("PristupZakazan");
+            }
             Uzivatel uzivatel = uzivatelRepository.UzivatelPodleId(id);
 
             RegistracniMail(uzivatel, password).Wait();

@@ -57,6 +57,12 @@ namespace ObviLor.Controllers
         [Authorize]
         public IActionResult DetailClena(Guid id)
         {
+            Guid prihlasenyUserId = Guid.Parse(userManager.GetUserId(this.User));
+            if (clenRepository.ClenPodleId(id)?.SpravceId != prihlasenyUserId)
+            {
+                return View("PristupZakazan");
+            }
+
             var userProfileVm = new DetailClenaViewModel
             {
                 Clen = clenRepository.ClenPodleId(id),

@@ -108,9 +108,13 @@ namespace ObviLor.Tests
             var akce = app.VlozAkci(AdminId, 8, "červenec", Rok, 3);
             var clen = await app.NovyUzivatel(1, 3);
             var c = await app.Klient(clen.Email);
+            // Cizí id v odeslaném formuláři přihlásí a odhlásí jen toho, kdo formulář poslal.
+            var jiny = await app.Klient((await app.NovyUzivatel(1, 3)).Email);
+            await Post(jiny, "/Akce/PrihlasitSeNaAkci", ("Akce.AkceId", akce.AkceId.ToString()), ("Uzivatel.Id", clen.Id.ToString()));
             Assert.Contains($"value=\"{clen.Id}\"", await Stranka(c, $"/Akce/PrihlasitSeNaAkci/{akce.AkceId}"));
             var r = await Post(c, "/Akce/PrihlasitSeNaAkci", ("Akce.AkceId", akce.AkceId.ToString()), ("Uzivatel.Id", clen.Id.ToString()));
             Assert.Contains("Přihlášení proběhlo úspěšně.", await Stranka(c, r.Headers.Location.OriginalString));
+            await Post(jiny, "/Akce/OdhlasitSeZAkce", ("Akce.AkceId", akce.AkceId.ToString()), ("Uzivatel.Id", clen.Id.ToString()));
             Assert.Contains("Jste přihlášen(a).", await Stranka(c, $"/Akce/DetailAkce/{akce.AkceId}"));
             Assert.Contains("Delfíni", await Stranka(c, $"/Akce/DetailAkce/{akce.AkceId}"));
             Assert.Contains("nelze nikoho dalšího přihlásit", await Stranka(c, $"/Akce/PrihlasitSeNaAkci/{akce.AkceId}"));
@@ -139,11 +143,17 @@ namespace ObviLor.Tests
             var dite = app.NovyClen(rodic.Id, 4);
             var jineDite = app.NovyClen(rodic.Id, 1);
             var c = await app.Klient(rodic.Email);
+            var cizi = await app.Klient((await app.NovyUzivatel(2)).Email);
+            await Post(cizi, "/Akce/PrihlasitSeNaAkci", ("Akce.AkceId", akce.AkceId.ToString()),
+                ("ClenoveKPrihlaseni[0].ClenId", dite.ClenId.ToString()), ("ClenoveKPrihlaseni[0].Prihlasen", "true"));
             var nabidka = await Stranka(c, $"/Akce/PrihlasitSeNaAkci/{akce.AkceId}");
             Assert.Contains(dite.Prijmeni, nabidka);
             Assert.DoesNotContain(jineDite.Prijmeni, nabidka);
             await Post(c, "/Akce/PrihlasitSeNaAkci", ("Akce.AkceId", akce.AkceId.ToString()),
                 ("ClenoveKPrihlaseni[0].ClenId", dite.ClenId.ToString()), ("ClenoveKPrihlaseni[0].Prihlasen", "true"));
+            // Cizí rodič dítě k odhlášení nevidí a neodhlásí ho.
+            Assert.Contains("není koho odhlásit", await Stranka(cizi, $"/Akce/OdhlasitSeZAkce/{akce.AkceId}?clenId={dite.ClenId}"));
+            await Post(cizi, "/Akce/OdhlasitSeZAkce", ("Akce.AkceId", akce.AkceId.ToString()), ("ClenKOdhlaseni.ClenId", dite.ClenId.ToString()));
             using (var db = app.Db())
                 Assert.True(db.PrihlaseniNaAkciClen.Any(p => p.AkceId == akce.AkceId && p.ClenId == dite.ClenId));
 

@@ -78,6 +78,10 @@ namespace ObviLor.Tests
             Assert.Contains("družina nemá vedoucího", stranka);
             Assert.DoesNotContain("TextEmailu", stranka);
             Assert.Contains("Nejste v žádné družině.", await Stranka(c, "/MojeDruzina/DetailDruziny"));
+            // Jiný rodič družinu cizího dítěte nevidí.
+            var jinyRodic = await app.NovyUzivatel(2);
+            app.NovyClen(jinyRodic.Id, 1);
+            Assert.Contains("Nejste v žádné družině.", await Stranka(await app.Klient(jinyRodic.Email), $"/MojeDruzina/DetailDruziny/{dite.ClenId}"));
         }
 
         [Fact]
@@ -105,6 +109,9 @@ namespace ObviLor.Tests
 
             r = await Post(c, "/MojeDruzina/PridaniVedouciDruzine", ("NovyVedouciModrasci", vedouci[0].Id.ToString()), ("NovyVedouciFialky", vedouci[0].Id.ToString()));
             Assert.Contains("každý úživatel může být voudoucí právě jedné druižny", await Stranka(c, r.Headers.Location.OriginalString));
+            var clen = await app.Klient((await app.NovyUzivatel(1)).Email);
+            Assert.Contains("nemáte přístup", await Stranka(clen, "/MojeDruzina/PridaniVedouciDruzine"));
+            Assert.Contains("nemáte přístup", await Text(await Post(clen, "/MojeDruzina/PridaniVedouciDruzine", ("NovyVedouciFialky", ""))));
             using (var db = app.Db())
                 Assert.Equal(vedouci[1].Id, db.Druzina.Find(2).VedouciDruzinyId);
         }
@@ -129,9 +136,11 @@ namespace ObviLor.Tests
             var clen = await app.NovyUzivatel(1, 3);
             var jehoAkce = app.VlozAkci(AdminId, 5, "duben", DateTime.Now.Year + 1, 3);
             app.Vloz(new PrihlaseniNaAkciUzivatel { AkceId = jehoAkce.AkceId, UzivatelId = clen.Id });
-            profil = await Stranka(await app.Klient(clen.Email), "/User/Index");
+            var c2 = await app.Klient(clen.Email);
+            profil = await Stranka(c2, "/User/Index");
             Assert.Contains("Družina: Delfíni", profil);
             Assert.Contains(jehoAkce.Nazev, profil);
+            Assert.Contains("nemáte přístup", await Stranka(c2, $"/User/DetailClena/{dite.ClenId}"));
         }
     }
 }

@@ -88,6 +88,7 @@ namespace ObviLor.Tests
                 Assert.Contains("nemáte přístup", await Stranka(c, "/Uzivatele/SeznamUzivatelu"));
                 Assert.Contains("nemáte přístup", await Text(await Post(c, "/Uzivatele/Registrace", ("Uzivatel.KrestniJmeno", "X"))));
                 Assert.Contains("nemáte přístup", await Stranka(c, $"/Uzivatele/PridaniClena/{AdminId}"));
+                Assert.Contains("nemáte přístup", await Stranka(c, $"/Registrace/Dokonceni?id={AdminId}&password=x"));
             }
         }
     }
