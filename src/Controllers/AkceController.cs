@@ -393,8 +393,8 @@ namespace ObviLor.Controllers
             TempData["Zprava"] = "Odhlášení proběhlo úspěšně.";
             return RedirectToAction("SeznamAkci");
         }
-        public static List<Models.Clen> ovlivneniClenove = new List<Models.Clen>();
-        public static List<Uzivatel> ovlivneniUzivatele = new List<Uzivatel>();
+        public List<Models.Clen> ovlivneniClenove = new List<Models.Clen>();
+        public List<Uzivatel> ovlivneniUzivatele = new List<Uzivatel>();
         public void Ovlivneni(int druzinaId, bool nova, bool puvodni, Guid akceId)
         {
             if (!nova & puvodni)
@@ -631,7 +631,7 @@ namespace ObviLor.Controllers
 
         private bool PrestupnyRok(int? rok)
         {
-            if (rok % 4 == 0)
+            if (rok % 4 == 0 && (rok % 100 != 0 || rok % 400 == 0))
                 return true;
             return false;
         }

@@ -14,11 +14,7 @@ namespace ObviLor.Models
         public Guid AkceId { get; set; }
         public Akce Akce { get; set; }
 
-        /// <summary>
-        /// The attribute names "Clen" while the navigation is Uzivatel; EF resolves it by this
-        /// name.
-        /// </summary>
-        [ForeignKey("Clen")]
+        [ForeignKey("Uzivatel")]
         public Guid UzivatelId { get; set; }
         public Uzivatel Uzivatel { get; set; }
 
