@@ -20,14 +20,16 @@ namespace ObviLor.Models
         public static string VratDen()
         {
             string den;
+            // The date is read once, so all digits come from the same day.
+            string dnes = VratDnesniDatum();
             // A leading zero is dropped: "07" gives "7", while "12" stays "12".
-            if (VratDnesniDatum()[5] == '0')
+            if (dnes[5] == '0')
             {
-                den = VratDnesniDatum()[6].ToString();
+                den = dnes[6].ToString();
             }
             else
             {
-                den = VratDnesniDatum()[5].ToString() + VratDnesniDatum()[6].ToString();
+                den = dnes[5].ToString() + dnes[6].ToString();
             }
 
             return den;
@@ -53,7 +55,8 @@ namespace ObviLor.Models
         public static int VratMesic()
         {
             // For March, "03" parses to 3.
-            string mesicS = VratDnesniDatum()[0].ToString()+VratDnesniDatum()[1].ToString();
+            string dnes = VratDnesniDatum();
+            string mesicS = dnes[0].ToString()+dnes[1].ToString();
             int mesic=int.Parse(mesicS);
 
             return mesic;
@@ -139,7 +142,8 @@ namespace ObviLor.Models
         public static string VratRok()
         {
             // Characters 10 to 13 hold the four-digit year, for example "2024".
-            string rok = VratDnesniDatum()[10].ToString() + VratDnesniDatum()[11].ToString() + VratDnesniDatum()[12].ToString() + VratDnesniDatum()[13].ToString();
+            string dnes = VratDnesniDatum();
+            string rok = dnes[10].ToString() + dnes[11].ToString() + dnes[12].ToString() + dnes[13].ToString();
 
             return rok;
         }
