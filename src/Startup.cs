@@ -86,7 +86,8 @@ namespace ObviLor
             // TempData reads and writes fail.
             services.AddMvc()
                     .AddSessionStateTempDataProvider();
-            services.AddSession();
+            // The session cookie is essential, so TempData messages work before the cookie consent too.
+            services.AddSession(options => options.Cookie.IsEssential = true);
         }
 
         // This method gets called by the runtime. Use this method to configure the HTTP request pipeline.

@@ -41,7 +41,8 @@ namespace ObviLor.Tests
         [Fact]
         public async Task VedouciPridaAktualituSDnesnimDatem()
         {
-            var c = await app.Klient((await app.NovyUzivatel(3)).Email);
+            // Zpráva po akci se ukáže i bez souhlasu s cookies.
+            var c = await app.Klient((await app.NovyUzivatel(3)).Email, souhlas: false);
             var r = await Post(c, "/Aktuality/PridaniAktuality", ("Nazev", "Nová výprava"), ("Text", "Jedeme do lesa."));
             var seznam = await Stranka(c, r.Headers.Location.OriginalString);
             Assert.Contains("Aktualita úspěšně přidána.", seznam);

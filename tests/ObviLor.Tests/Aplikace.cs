@@ -129,13 +129,14 @@ namespace ObviLor.Tests
         }
 
         /// <summary>
-        /// A client that keeps cookies, has consented to them and follows no redirect; signed in
-        /// through the Identity login page when an e-mail is given.
+        /// A client that keeps cookies, has consented to them (unless told not to) and follows no
+        /// redirect; signed in through the Identity login page when an e-mail is given.
         /// </summary>
-        public async Task<HttpClient> Klient(string email = null, string heslo = "heslo123")
+        public async Task<HttpClient> Klient(string email = null, string heslo = "heslo123", bool souhlas = true)
         {
             var cookies = new CookieContainerHandler();
-            cookies.Container.Add(new Uri("http://localhost"), new Cookie(".AspNet.Consent", "yes"));
+            if (souhlas)
+                cookies.Container.Add(new Uri("http://localhost"), new Cookie(".AspNet.Consent", "yes"));
             var c = CreateDefaultClient(cookies);
             if (email != null)
             {
