@@ -183,7 +183,7 @@ namespace Zalberel.Controllers
             }
             else
             {
-                return View();
+                return View(aktualitaRepository.AktualitaPodleId(id));
             }
         }
 
@@ -286,7 +286,7 @@ namespace Zalberel.Controllers
             }
             else
             {
-                return View("EditaceAktuality");
+                return View("EditaceAktuality", aktualita);
             }
             
         }
