@@ -134,9 +134,14 @@ namespace ObviLor.Controllers
             Uzivatel odesilatel = uzivatelRepository.UzivatelPodleId(odesilatelId);
             Uzivatel vedouci = uzivatelRepository.UzivatelPodleId(mojeDruzina.VedouciDruziny.Id);
 
-            EmailVedouci(odesilatel, vedouci, mojeDruzina.TextEmailu).Wait();
-
-            TempData["Zprava"] = "Zpráva úspěšně odeslána";
+            if (EmailVedouci(odesilatel, vedouci, mojeDruzina.TextEmailu).Result.IsSuccessStatusCode)
+            {
+                TempData["Zprava"] = "Zpráva úspěšně odeslána";
+            }
+            else
+            {
+                TempData["Zprava"] = "Zprávu se nepodařilo odeslat";
+            }
             return RedirectToAction("DetailDruziny", new { id = mojeDruzina.Clen?.ClenId });
         }
 
@@ -228,7 +233,7 @@ namespace ObviLor.Controllers
             return RedirectToAction("PridaniVedouciDruzine");
         }
 
-        private static async Task EmailVedouci(Uzivatel odesilatel, Uzivatel vedouciDruziny, string text)
+        private static async Task<Response> EmailVedouci(Uzivatel odesilatel, Uzivatel vedouciDruziny, string text)
         {
             var client = new SendGridClient(_apiKey, Environment.GetEnvironmentVariable("SENDGRID_HOST"));
 
@@ -238,7 +243,7 @@ namespace ObviLor.Controllers
             var predmet = $"Zpráva ze stránek 9. oddílu Modřinky";
 
             var msg = MailHelper.CreateSingleEmail(from, to, predmet, text, null);
-            await client.SendEmailAsync(msg);
+            return await client.SendEmailAsync(msg);
         }
     }
 }
