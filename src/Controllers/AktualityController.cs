@@ -88,7 +88,7 @@ namespace Zalberel.Controllers
             // paging.
             List<Aktualita> aktuality = aktualitaRepository.VsechnyAktuality().OrderByDescending(ak => ak.Datum).ToList();
             // Holds the requested page number, which is 1 when none is given.
-            int pageSize = pageNumber ?? 1;
+            int cisloStranky = pageNumber ?? 1;
 
             // An empty list still renders the page, with a message in TempData.
             if (aktuality.Count() == 0)
@@ -98,8 +98,8 @@ namespace Zalberel.Controllers
 
             // Five posts per page, so page 2 of 12 posts shows posts 6 to 10. X.PagedList rejects
             // page numbers below 1.
-            var onePageOfProducts = aktuality.ToPagedList(pageSize, 5);
-            ViewBag.OnePageOfProducts = onePageOfProducts;
+            var strankaAktualit = aktuality.ToPagedList(cisloStranky, 5);
+            ViewBag.StrankaAktualit = strankaAktualit;
             return View();
         }
 
