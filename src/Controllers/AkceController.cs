@@ -473,13 +473,12 @@ namespace ObviLor.Controllers
         public IActionResult PrihlasitSeNaAkci(Guid id)
         {
             Archivace();
-            var prihlaseni = new PrihlasitSeNaAkciViewModel();
             if (!akceRepository.VsechnyAkce().Any(x => x.AkceId == id))
             {
                 return View("StrankaNenalezena");
             }
 
-            prihlaseni = new PrihlasitSeNaAkciViewModel
+            var prihlaseni = new PrihlasitSeNaAkciViewModel
             {
                 Akce = akceRepository.AkcePodleId(id),
                 PovoleneDruzinyNaAkci = new List<PovolenaDruzina>(),

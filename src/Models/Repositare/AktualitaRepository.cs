@@ -27,9 +27,7 @@ namespace ObviLor.Models.Repositare
             Aktualita a = AktualitaPodleId(aktualita.AktualitaId);
             a.Nazev = aktualita.Nazev;
             a.Text = aktualita.Text;
-            // Reassigning only the local parameter; the caller's object is not changed.
-            aktualita = a;
-            dbContext.Aktualita.Update(aktualita);
+            dbContext.Aktualita.Update(a);
 
         }
 

@@ -38,8 +38,7 @@ namespace ObviLor.Models.Repositare
             a.ClenId = clen.ClenId;
             a.DruzinaId=clen.DruzinaId;
             a.SpravceId = clen.SpravceId;
-            clen = a;
-            dbContext.Clen.Update(clen);
+            dbContext.Clen.Update(a);
         }
 
         
